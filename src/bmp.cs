@@ -25,7 +25,7 @@ namespace DrareRo
     /// One image record: an 8-byte header followed by width*height pixels, 4 bytes each for DEVO12
     /// and 2 bytes each (RGB565) otherwise.
     /// </summary>
-    public class BmpImage
+    public class bmp
     {
         string fileName;
 
@@ -36,7 +36,7 @@ namespace DrareRo
         bool dirty;
 
 
-        public BmpImage(BinaryReader pbr,targetPrefix.models theModel,int resIdx, int idx)
+        public bmp(BinaryReader pbr,targetPrefix.models theModel,int resIdx, int idx)
         {
 
             // Header bytes 0-1 and 6-7 are skipped. flush never rewrites them.

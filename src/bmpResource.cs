@@ -73,7 +73,7 @@ namespace DrareRo
         {
             foreach (bmp b in ll)
             {
-                String fileName = baseDir + "\\" + b.getFileName();
+                String fileName = Path.Combine(baseDir, b.getFileName());
                 System.Drawing.Bitmap bitmap = b.CreateBitmapFromBytes();
                 bitmap.Save(fileName);
             }

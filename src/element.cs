@@ -218,9 +218,8 @@ namespace DrareRo
                 b.flush(pbw);
             }
 
-            // String tables are written sequentially from stringsAt. A clean table skips writing,
-            // so the tables after it would land early. Every table before a dirty one needs to be
-            // dirty too.
+            // String tables are written sequentially from stringsAt. A clean table skips writing
+            // but still moves the writer past its slots.
             pbw.BaseStream.Position = stringsAt;
             foreach (stringResource s in StringRes)
             {

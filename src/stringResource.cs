@@ -53,9 +53,13 @@ namespace DrareRo
             int i;
             Byte[] zeros = new Byte[48];
 
-            // A clean table writes nothing, so the writer's position is left unchanged.
-            // element.flush resets the position before the string tables.
-            if (!dirty) return;
+            // A clean table writes nothing, but the writer still moves past its slots so the
+            // next table lines up.
+            if (!dirty)
+            {
+                pbw.BaseStream.Position += getNum() * (model == targetPrefix.models.DEVO12 ? 48 : 32);
+                return;
+            }
             for (i = 0; i < getNum(); i++)
             {
                 // The buffer is reused for every slot, so it is cleared to keep earlier text out
@@ -86,7 +90,7 @@ namespace DrareRo
 
         public override void exportAll(string baseDir)
         {
-            export(baseDir + "\\" + fileName);
+            export(Path.Combine(baseDir, fileName));
         }
 
         public String getString(int idx)
