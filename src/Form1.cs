@@ -59,6 +59,9 @@ namespace DrareRo
                 // is what the user sees here.
                 MessageBox.Show(exc.Message, "Load Failed");
                 fileName.Text = "Load Failed";
+                // The previous file is dropped too, so Save cannot write its discarded edits.
+                theDfuFile = null;
+                saveButton.Enabled = false;
                 ExportAll.Enabled = false;
                 return;
             }
@@ -97,6 +100,7 @@ namespace DrareRo
                         BmpView bv = new BmpView(br);
 
                         bv.ShowDialog();
+                        bv.Dispose();
                         // The viewer can import new data, so Save is re-evaluated once the dialog
                         // closes.
                         saveButton.Enabled = theDfuFile.isDirty();
@@ -106,6 +110,7 @@ namespace DrareRo
                         StringView sv = new StringView(sr);
 
                         sv.ShowDialog();
+                        sv.Dispose();
                         saveButton.Enabled = theDfuFile.isDirty();
                     }
                 }

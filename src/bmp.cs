@@ -122,7 +122,12 @@ namespace DrareRo
             // be imported.
             BitmapData bitmapData = pic.LockBits(rect, ImageLockMode.ReadWrite, (this.model==targetPrefix.models.DEVO12) ? PixelFormat.Format32bppRgb : PixelFormat.Format16bppRgb565);
             IntPtr startAddress = bitmapData.Scan0;
-            Marshal.Copy(startAddress, this.bmpData, 0, this.bmpData.Length);
+            // Locked rows are Stride bytes apart (padded to four bytes), the stored rows are packed.
+            int rowLength = this.bmpData.Length / this.height;
+            for (int y = 0; y < this.height; y++)
+            {
+                Marshal.Copy(startAddress + y * bitmapData.Stride, this.bmpData, y * rowLength, rowLength);
+            }
             pic.UnlockBits(bitmapData);
 
             this.dirty = true;
@@ -136,7 +141,11 @@ namespace DrareRo
             Rectangle rect = new Rectangle(0, 0, bitmap.Width, bitmap.Height);
             BitmapData bitmapData = bitmap.LockBits(rect, ImageLockMode.ReadWrite, bitmap.PixelFormat);
             IntPtr startAddress = bitmapData.Scan0;
-            Marshal.Copy(this.bmpData, 0, startAddress, this.bmpData.Length);
+            int rowLength = this.bmpData.Length / this.height;
+            for (int y = 0; y < this.height; y++)
+            {
+                Marshal.Copy(this.bmpData, y * rowLength, startAddress + y * bitmapData.Stride, rowLength);
+            }
             bitmap.UnlockBits(bitmapData);
 
             return bitmap;

@@ -76,6 +76,7 @@ namespace DrareRo
                 String fileName = Path.Combine(baseDir, b.getFileName());
                 System.Drawing.Bitmap bitmap = b.CreateBitmapFromBytes();
                 bitmap.Save(fileName);
+                bitmap.Dispose();
             }
         }
 

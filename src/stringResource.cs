@@ -66,9 +66,9 @@ namespace DrareRo
                 // of the padding.
                 Array.Clear(zeros, 0, 48);
                 byte[] e = enc.GetBytes(strings[i]);
-                // Copying needs the encoded string to fit in 48 bytes. Only the first 32 bytes are
-                // written on models other than DEVO12, so longer text is cut off there.
-                Array.Copy(e, zeros, e.Length);
+                // At most 48 bytes are copied, and only the first 32 are written on models other
+                // than DEVO12, so longer text is cut off at the slot's width.
+                Array.Copy(e, zeros, Math.Min(e.Length, zeros.Length));
                 pbw.Write(zeros, 0 ,model == targetPrefix.models.DEVO12 ? 48 : 32);
             }
             dirty = false;

@@ -119,6 +119,7 @@ namespace DrareRo.Tests
             string path = DfuMaker.Make("6", 1);
             DfuFile dfu = new DfuFile(path);
             Table(dfu, "German").setEncodedString(2, "Neu+1");
+            Table(dfu, "German").setEncodedString(4, new string('x', 60));
 
             dfu.flush();
             Assert.False(dfu.isDirty());
@@ -126,6 +127,8 @@ namespace DrareRo.Tests
             DfuFile saved = new DfuFile(path);
             Assert.Equal("Neu+1", Table(saved, "German").getString(2));
             Assert.Equal("T1 S3", Table(saved, "German").getString(3));
+            Assert.Equal(new string('x', 32), Table(saved, "German").getString(4));
+            Assert.Equal("T1 S5", Table(saved, "German").getString(5));
             Assert.Equal("T0 S2", Table(saved, "English").getString(2));
             Assert.Equal("T2 S2", Table(saved, "Chinese").getString(2));
         }
