@@ -81,7 +81,6 @@ namespace DrareRo
             languages[] languages;
             int numStrings = 0;
             int numBmps = 25;
-            stringResource sr;
 
             dwOffsets = new UInt32[MAX_OFFSETS];
             dwAddress = pbr.ReadUInt32();

@@ -26,7 +26,6 @@ namespace DrareRo
     public targetPrefix(BinaryReader pbr)
         {
             int i;
-            int v;
             int nameOff;
             string s;
 
