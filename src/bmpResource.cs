@@ -43,7 +43,7 @@ namespace DrareRo
 
         public override String getTypeName()
         {
-            return String.Format("BMP");
+            return "BMP";
         }
 
         public override int getNum()

@@ -164,7 +164,7 @@ namespace DrareRo
                 length = (Int32)(dwOffsets[j + 1] - dwOffsets[j]);
                 // Offsets are relative to the data after a 293-byte prefix. flush() adds the same
                 // amount.
-                pbr.BaseStream.Position = 293 + (Int64)dwOffsets[j];
+                pbr.BaseStream.Position = 293 + dwOffsets[j];
 
                 bmpResource b = new bmpResource(j, dwOffsets[j], length, theModel, pbr);
 

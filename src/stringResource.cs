@@ -40,7 +40,7 @@ namespace DrareRo
 
         public override String getTypeName()
         {
-            return String.Format("STRING");
+            return "STRING";
         }
 
         public override int getNum()
@@ -64,7 +64,7 @@ namespace DrareRo
             {
                 // The buffer is reused for every slot, so it is cleared to keep earlier text out
                 // of the padding.
-                Array.Clear(zeros, 0, 48);
+                Array.Clear(zeros, 0, zeros.Length);
                 byte[] e = enc.GetBytes(strings[i]);
                 // At most 48 bytes are copied, and only the first 32 are written on models other
                 // than DEVO12, so longer text is cut off at the slot's width.
