@@ -47,7 +47,7 @@ namespace DrareRo
             this.selectFile.TabIndex = 0;
             this.selectFile.Text = "Open";
             this.selectFile.UseVisualStyleBackColor = true;
-            this.selectFile.Click += new System.EventHandler(this.button1_Click);
+            this.selectFile.Click += new System.EventHandler(this.selectFile_Click);
             // 
             // groupBox1
             // 

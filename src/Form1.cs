@@ -23,7 +23,7 @@ namespace DrareRo
         /// Asks before discarding only when a file is loaded and has unsaved edits. Answering No
         /// keeps the current file and skips the open dialog.
         /// </summary>
-        private void button1_Click(object sender, EventArgs e)
+        private void selectFile_Click(object sender, EventArgs e)
         {
             if (theDfuFile != null)
             {
