@@ -20,7 +20,7 @@ namespace DrareRo
 
         UInt32 dwAddress;
         UInt32 dwSize;
-        char[] szTargetName;
+        char[] szElementName;
         UInt32 stringsAt;
         UInt32[] dwOffsets;
 
@@ -87,7 +87,7 @@ namespace DrareRo
             dwSize = pbr.ReadUInt32();
             // The name field is 64 bytes on DEVO12 and 48 otherwise. It must be consumed so the
             // offset table that follows is read from the right place.
-            szTargetName = pbr.ReadChars(theModel == targetPrefix.models.DEVO12 ? 64 : 48);
+            szElementName = pbr.ReadChars(theModel == targetPrefix.models.DEVO12 ? 64 : 48);
             do
             {
                 // Offsets are stored big-endian while BinaryReader reads little-endian, so each
@@ -259,26 +259,26 @@ namespace DrareRo
         public void renderElement(int i, TreeView treeView)
         {
             int j = 0;
-            TreeNode[] bmpnodes = new TreeNode[bmpll.Count];
+            TreeNode[] nodes = new TreeNode[bmpll.Count];
  
             
             foreach (resource r in bmpll)
             {
-                bmpnodes[j++] = r.render();
+                nodes[j++] = r.render();
             }
 
-            TreeNode treeNode = new TreeNode("BMPs", bmpnodes);
+            TreeNode treeNode = new TreeNode("BMPs", nodes);
 
             treeView.Nodes.Add(treeNode);
             j = 0;
-            bmpnodes = new TreeNode[StringRes.Length];
+            nodes = new TreeNode[StringRes.Length];
 
             foreach (stringResource r in StringRes)
             {
-                bmpnodes[j++] = r.render();
+                nodes[j++] = r.render();
             }
 
-            treeNode = new TreeNode("Strings", bmpnodes);
+            treeNode = new TreeNode("Strings", nodes);
             treeView.Nodes.Add(treeNode);
         }
 
