@@ -34,7 +34,7 @@ namespace DrareRo
             return this.offset;
         }
 
-        virtual public int  getlength()
+        virtual public int getLength()
         {
             return this.length;
         }
