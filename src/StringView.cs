@@ -45,13 +45,13 @@ namespace DrareRo
             int idx = 0;
             // Line i of the file replaces string i of the resource, in file order. It is decoded
             // with the resource's own encoding so the round trip with export matches.
-            String[] s1 = System.IO.File.ReadAllLines(openFileDialog1.FileName, theStringResource.getEncoding());
+            String[] lines = System.IO.File.ReadAllLines(openFileDialog1.FileName, theStringResource.getEncoding());
  
-            foreach (string s2 in s1)
+            foreach (string line in lines)
             {
                 // ReadAllLines already drops line breaks. TrimEnd also removes any stray CR or LF
                 // left at the end.
-                theStringResource.setEncodedString(idx++, s2.TrimEnd(new char[] { '\r', '\n' }));
+                theStringResource.setEncodedString(idx++, line.TrimEnd(new char[] { '\r', '\n' }));
             }
 
             // The list is rebuilt from the resource, not from the file lines, so it shows what was
@@ -60,8 +60,8 @@ namespace DrareRo
 
             for (int i = 0, num = theStringResource.getNum(); i < num; i++)
             {
-                string s3 = theStringResource.getString(i);
-                listBox1.Items.Add(s3);
+                string s = theStringResource.getString(i);
+                listBox1.Items.Add(s);
             }
         }
 
